@@ -10,7 +10,7 @@ public class Window_Controller : MonoBehaviour
 	[SerializeField] private Button[] btns;
 
 
-    public void LoadInfo(string _h, string _w, string[] _b, UnityAction[] _a)
+    public void LoadInfo(string _header, string _text, string[] _labels, UnityAction[] _actions)
 	{
 		// Old listeners are cleared and every button hidden, so a previous dialog's actions can't
 		// fire and unused buttons stay hidden.
@@ -18,14 +18,14 @@ public class Window_Controller : MonoBehaviour
 			b.onClick.RemoveAllListeners();
 			b.gameObject.SetActive(false);
 		}
-        headerTxt.text = _h;
-        windowTxt.text = _w;
+        headerTxt.text = _header;
+        windowTxt.text = _text;
         // Labels and actions pair by index, and there must be no more of them than buttons.
-        for(int i=0;i< _b.Length; i++)
+        for(int i=0;i< _labels.Length; i++)
         {
 			btns [i].gameObject.SetActive (true);
-            btnTxt[i].text = _b[i];
-            btns[i].onClick.AddListener(_a[i]);
+            btnTxt[i].text = _labels[i];
+            btns[i].onClick.AddListener(_actions[i]);
             // Added after the action, so the action runs first and then the dialog closes.
             btns[i].onClick.AddListener(HideWindow);
         }
