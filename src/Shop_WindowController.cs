@@ -64,14 +64,14 @@ public class Shop_WindowController : MonoBehaviour
     /// is marked 1. A stackable item goes from 0 to 4 on its first purchase and then rises by one,
     /// shown as 1, 2, and so on.
     /// </summary>
-    public bool BuyItem(int _id, int _price, Item_Controller.BuyCurrency _money, Item_Controller.MultipleSingle _mutiple)
+    public bool BuyItem(int _id, int _price, Item_Controller.BuyCurrency _currency, Item_Controller.MultipleSingle _multiple)
     {
         FlyGUI _gui = FlyGUI.init;
-        if (_money == Item_Controller.BuyCurrency.MONEY)
+        if (_currency == Item_Controller.BuyCurrency.MONEY)
         {
             if (_gui.myData.money >= _price)
             {
-                if (_mutiple == Item_Controller.MultipleSingle.SINGLE)
+                if (_multiple == Item_Controller.MultipleSingle.SINGLE)
                 {
                     _gui.myData.myItems[_id] = 1;
                     FlyGUI.init.aeroplaneDot.SetActive(true);
@@ -100,7 +100,7 @@ public class Shop_WindowController : MonoBehaviour
         {
             if (_gui.myData.gold >= _price)
             {
-                if (_mutiple == Item_Controller.MultipleSingle.SINGLE)
+                if (_multiple == Item_Controller.MultipleSingle.SINGLE)
                 {
                     _gui.myData.myItems[_id] = 1;
                     FlyGUI.init.aeroplaneDot.SetActive(true);
