@@ -25,7 +25,7 @@ public class Shop_ItemController : MonoBehaviour
             // Stored stack counts start at 4 on the first purchase, so the value minus 3 is what
             // is shown. For example, stored 0 clamps to 3 and shows 0, stored 4 shows 1, and
             // anything above 253 shows 250.
-            int _count = Mathf.Clamp((int)FlyGUI.init.myData.myItems[myItem.id], 3, 253);
+            int _count = Mathf.Clamp(FlyGUI.init.myData.myItems[myItem.id], 3, 253);
             _count -= 3;
             countHave.text = _count + "";
         }
@@ -90,7 +90,7 @@ public class Shop_ItemController : MonoBehaviour
             if (myItem.myMultiple == Item_Controller.MultipleSingle.MULTIPLE)
             {
                 countHave.gameObject.SetActive(true);
-                int _count = Mathf.Clamp((int)FlyGUI.init.myData.myItems[myItem.id], 3, 253);
+                int _count = Mathf.Clamp(FlyGUI.init.myData.myItems[myItem.id], 3, 253);
                 _count -= 3;
                 countHave.text = _count + "";
             }
